@@ -1,0 +1,6 @@
+namespace com.evrivo.lib.modals.GenericModals
+{
+	public partial class InfoModal : ResultModal
+	{
+	}
+}

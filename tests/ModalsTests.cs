@@ -1,0 +1,114 @@
+using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace com.evrivo.lib.modals.tests
+{
+	public class ModalsTests : BunitContext
+	{
+		readonly IRenderedComponent<Host> _host;
+		readonly IModalService _service;
+		static readonly TimeSpan Wait = TimeSpan.FromSeconds(5); // un appel qui ne rend pas la main echoue au lieu de bloquer
+
+		public ModalsTests()
+		{
+			Services.AddScoped<IModalService, ModalService>();
+			_service = Services.GetRequiredService<IModalService>();
+			_host = Render<Host>();
+			_host.Render(); // le container existe apres le premier rendu : le second le cascade
+		}
+
+		// Les appels passent par le dispatcher du rendu, comme depuis un gestionnaire de clic de l'hote
+		Task Call(Func<Task> call) => _host.InvokeAsync(call);
+		Task<T> Call<T>(Func<Task<T>> call) => _host.InvokeAsync(call);
+
+		string TopModal => _host.Find(".first-modal-container").TextContent;
+		AngleSharp.Dom.IElement Layer(string text) => _host.FindAll(".modal-container").Single(layer => layer.TextContent.Contains(text));
+		int OpenCount => _host.FindAll(".modal-container").Count;
+
+		[Fact]
+		public void ContainerSetsItselfInService()
+		{
+			Assert.Same(_host.Instance.Container, _service.Container);
+		}
+
+		[Fact]
+		public async Task ShowInfoReturnsWhenOkIsClicked()
+		{
+			var call = Call(() => _service.ShowInfo("Titre", "Un message"));
+			Assert.Contains("Un message", TopModal);
+			Assert.False(call.IsCompleted);
+
+			_host.Find(".first-modal-container button").Click();
+			await call.WaitAsync(Wait);
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public async Task ShowErrorShowsTheExceptionMessage()
+		{
+			var call = Call(() => _service.ShowError(new InvalidOperationException("Panne")));
+			Assert.Contains("Panne", TopModal);
+
+			_host.Find(".first-modal-container button").Click();
+			await call.WaitAsync(Wait);
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public async Task BooleanResulReturnsTheClickedButton()
+		{
+			var call = Call(() => _service.BooleanResul("Question", "Continuer ?", "Valider", "Annuler"));
+			Assert.Contains("Continuer ?", TopModal);
+
+			_host.Find(".first-modal-container button").Click();
+			Assert.True(await call.WaitAsync(Wait));
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public async Task ShowLoadingThenHideLoading()
+		{
+			await Call(() => _service.ShowLoading("Chargement", "Patience"));
+			Assert.Contains("Patience", TopModal);
+
+			await Call(() => _service.Container.HideLoading());
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public async Task TaskLoadingShowsUntilTheTaskEnds()
+		{
+			var work = new TaskCompletionSource();
+			var call = Call(() => _service.TaskLoading(work.Task, "Travail", "En cours"));
+			_host.WaitForAssertion(() => Assert.Contains("En cours", TopModal));
+
+			work.SetResult();
+			Assert.True(await call.WaitAsync(Wait));
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public async Task SecondCallWhileOneIsOpenThrows()
+		{
+			var question = Call(() => _service.BooleanResul("Question", "?"));
+			await Assert.ThrowsAsync<DuplicateWaitObjectException>(() => Call(() => _service.BooleanResul("Autre", "?")).WaitAsync(Wait));
+
+			var work = new TaskCompletionSource();
+			var loading = Call(() => _service.TaskLoading(work.Task));
+			await Assert.ThrowsAsync<DuplicateWaitObjectException>(() => Call(() => _service.TaskLoading(Task.CompletedTask)).WaitAsync(Wait));
+		}
+
+		[Fact]
+		public async Task TaskLoadingIsFalseWhenCancelledAndRethrowsOtherExceptions()
+		{
+			Assert.False(await Call(() => _service.TaskLoading(Task.FromCanceled(new CancellationToken(true)))));
+			await Assert.ThrowsAsync<InvalidOperationException>(() => Call(() => _service.TaskLoading(Task.FromException(new InvalidOperationException()))));
+			Assert.Equal(0, OpenCount);
+		}
+	}
+}
