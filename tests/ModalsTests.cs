@@ -110,5 +110,22 @@ namespace com.evrivo.lib.modals.tests
 			await Assert.ThrowsAsync<InvalidOperationException>(() => Call(() => _service.TaskLoading(Task.FromException(new InvalidOperationException()))));
 			Assert.Equal(0, OpenCount);
 		}
+
+		[Fact]
+		public async Task ClearClosesEveryModalAndEndsTheWait()
+		{
+			_host.Render(p => p.Add(x => x.First, true));
+			var question = Call(() => _service.BooleanResul("Question", "?"));
+			Assert.Equal(2, OpenCount);
+
+			await _host.InvokeAsync(() => _service.Container.Clear());
+			Assert.False(await question.WaitAsync(Wait));
+			Assert.False(_host.Instance.First);
+			Assert.Equal(0, OpenCount);
+
+			var again = Call(() => _service.BooleanResul("Question", "Encore ?"));
+			_host.Find(".first-modal-container button").Click();
+			Assert.True(await again.WaitAsync(Wait));
+		}
 	}
 }
