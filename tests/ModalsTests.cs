@@ -112,6 +112,43 @@ namespace com.evrivo.lib.modals.tests
 		}
 
 		[Fact]
+		public async Task OwnModalsFollowTheirBoundValueAndStack()
+		{
+			_host.Render(p => p.Add(x => x.First, true));
+			Assert.Contains("Premiere", TopModal);
+
+			_host.Render(p => p.Add(x => x.Second, true));
+			var layers = _host.FindAll(".modal-container");
+			Assert.Equal(2, layers.Count);
+			Assert.Contains("z-index: 1001", layers[1].GetAttribute("style"));
+			Assert.Contains("Seconde 0", TopModal);
+			Assert.NotNull(_host.Find(".first-modal-container .modal-evrivo.large-modal"));
+
+			_host.Instance.Count = 1;
+			await _host.InvokeAsync(() => _host.Instance.Own.Update());
+			Assert.Contains("Seconde 1", TopModal);
+
+			_host.Render(p => p.Add(x => x.Second, false));
+			Assert.Contains("Premiere", TopModal);
+			_host.Render(p => p.Add(x => x.First, false));
+			Assert.Equal(0, OpenCount);
+		}
+
+		[Fact]
+		public void BackdropClickClosesOnlyWhenCloseOnClickOutside()
+		{
+			_host.Render(p => p.Add(x => x.First, true).Add(x => x.Second, true));
+
+			Layer("Premiere").Click();
+			Assert.Equal(2, OpenCount);
+
+			Layer("Seconde").Click();
+			Assert.False(_host.Instance.Second);
+			Assert.Equal(1, OpenCount);
+			Assert.Contains("Premiere", TopModal);
+		}
+
+		[Fact]
 		public async Task ClearClosesEveryModalAndEndsTheWait()
 		{
 			_host.Render(p => p.Add(x => x.First, true));
