@@ -1,4 +1,5 @@
 using Bunit;
+using com.evrivo.lib.modals.GenericModals;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Linq;
@@ -46,6 +47,10 @@ namespace com.evrivo.lib.modals.tests
 			_host.Find(".first-modal-container button").Click();
 			await call.WaitAsync(Wait);
 			Assert.Equal(0, OpenCount);
+
+			// Passe le delai (en ticks), l'attente se termine avec false
+			var infoModal = Render<InfoModal>();
+			Assert.False(await infoModal.InvokeAsync(() => infoModal.Instance.AwaitResult(true, TimeSpan.FromMilliseconds(100).Ticks)).WaitAsync(Wait));
 		}
 
 		[Fact]
@@ -109,6 +114,11 @@ namespace com.evrivo.lib.modals.tests
 			Assert.False(await Call(() => _service.TaskLoading(Task.FromCanceled(new CancellationToken(true)))));
 			await Assert.ThrowsAsync<InvalidOperationException>(() => Call(() => _service.TaskLoading(Task.FromException(new InvalidOperationException()))));
 			Assert.Equal(0, OpenCount);
+
+			// Utilisee directement, le delai (en ticks) annule la tache
+			var taskModal = Render<TaskModal>();
+			taskModal.Instance.WorkLoad = token => Task.Delay(Timeout.Infinite, token);
+			Assert.False(await taskModal.InvokeAsync(() => taskModal.Instance.AwaitResult(true, TimeSpan.FromMilliseconds(100).Ticks)).WaitAsync(Wait));
 		}
 
 		[Fact]

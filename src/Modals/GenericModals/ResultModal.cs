@@ -1,5 +1,7 @@
 using com.evrivo.lib.modals.Interfaces;
 using Microsoft.AspNetCore.Components;
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace com.evrivo.lib.modals.GenericModals
@@ -48,6 +50,8 @@ namespace com.evrivo.lib.modals.GenericModals
 				BoundIsShown = true;
 			}
 
+			using var timeout = new CancellationTokenSource(TimeSpan.FromTicks(Timeout)); // Passe le delai, la modale se ferme avec false
+			timeout.Token.Register(() => InvokeAsync(() => BoundIsShown = false));
 			return await _result.Task;
 		}
 

@@ -66,6 +66,7 @@ namespace com.evrivo.lib.modals.GenericModals
 				_resultCancelation.Dispose();
 				_resultCancelation = new CancellationTokenSource();
 			}
+			_resultCancelation.CancelAfter(TimeSpan.FromTicks(Timeout)); // Timeout en ticks (36000000000 = une heure)
 
 			if (!ResultAvailable)
 			{
