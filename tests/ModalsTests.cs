@@ -1,5 +1,6 @@
 using Bunit;
 using com.evrivo.lib.modals.GenericModals;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Linq;
@@ -41,7 +42,7 @@ namespace com.evrivo.lib.modals.tests
 		public async Task ShowInfoReturnsWhenOkIsClicked()
 		{
 			var call = Call(() => _service.ShowInfo("Titre", "Un message"));
-			Assert.Contains("Un message", TopModal);
+			_host.WaitForAssertion(() => Assert.Contains("Un message", TopModal), Wait);
 			Assert.False(call.IsCompleted);
 
 			_host.Find(".first-modal-container button").Click();
@@ -57,7 +58,7 @@ namespace com.evrivo.lib.modals.tests
 		public async Task ShowErrorShowsTheExceptionMessage()
 		{
 			var call = Call(() => _service.ShowError(new InvalidOperationException("Panne")));
-			Assert.Contains("Panne", TopModal);
+			_host.WaitForAssertion(() => Assert.Contains("Panne", TopModal), Wait);
 
 			_host.Find(".first-modal-container button").Click();
 			await call.WaitAsync(Wait);
@@ -68,7 +69,7 @@ namespace com.evrivo.lib.modals.tests
 		public async Task BooleanResulReturnsTheClickedButton()
 		{
 			var call = Call(() => _service.BooleanResul("Question", "Continuer ?", "Valider", "Annuler"));
-			Assert.Contains("Continuer ?", TopModal);
+			_host.WaitForAssertion(() => Assert.Contains("Continuer ?", TopModal), Wait);
 
 			_host.Find(".first-modal-container button").Click();
 			Assert.True(await call.WaitAsync(Wait));
@@ -90,7 +91,7 @@ namespace com.evrivo.lib.modals.tests
 		{
 			var work = new TaskCompletionSource();
 			var call = Call(() => _service.TaskLoading(work.Task, "Travail", "En cours"));
-			_host.WaitForAssertion(() => Assert.Contains("En cours", TopModal));
+			_host.WaitForAssertion(() => Assert.Contains("En cours", TopModal), Wait);
 
 			work.SetResult();
 			Assert.True(await call.WaitAsync(Wait));
@@ -145,14 +146,14 @@ namespace com.evrivo.lib.modals.tests
 		}
 
 		[Fact]
-		public void BackdropClickClosesOnlyWhenCloseOnClickOutside()
+		public async Task BackdropClickClosesOnlyWhenCloseOnClickOutside()
 		{
 			_host.Render(p => p.Add(x => x.First, true).Add(x => x.Second, true));
 
-			Layer("Premiere").Click();
+			await Layer("Premiere").ClickAsync(new MouseEventArgs());
 			Assert.Equal(2, OpenCount);
 
-			Layer("Seconde").Click();
+			await Layer("Seconde").ClickAsync(new MouseEventArgs());
 			Assert.False(_host.Instance.Second);
 			Assert.Equal(1, OpenCount);
 			Assert.Contains("Premiere", TopModal);
@@ -163,7 +164,7 @@ namespace com.evrivo.lib.modals.tests
 		{
 			_host.Render(p => p.Add(x => x.First, true));
 			var question = Call(() => _service.BooleanResul("Question", "?"));
-			Assert.Equal(2, OpenCount);
+			_host.WaitForAssertion(() => Assert.Equal(2, OpenCount), Wait);
 
 			await _host.InvokeAsync(() => _service.Container.Clear());
 			Assert.False(await question.WaitAsync(Wait));
@@ -171,7 +172,7 @@ namespace com.evrivo.lib.modals.tests
 			Assert.Equal(0, OpenCount);
 
 			var again = Call(() => _service.BooleanResul("Question", "Encore ?"));
-			_host.Find(".first-modal-container button").Click();
+			_host.WaitForElement(".first-modal-container button", Wait).Click();
 			Assert.True(await again.WaitAsync(Wait));
 		}
 	}
