@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 
 namespace com.evrivo.lib.modals.Interfaces
@@ -10,7 +11,7 @@ namespace com.evrivo.lib.modals.Interfaces
 		bool ResultAvailable { get; }
 		T Result { get; }
 
-		Task<T> AwaitResult(bool forceShow = true, long Timeout = 36000000000);
+		Task<T> AwaitResult(bool forceShow = true, long Timeout = TimeSpan.TicksPerHour);
 		Task ResetResult();
 	}
 }

@@ -42,7 +42,7 @@ namespace com.evrivo.lib.modals.GenericModals
 		public bool ResultAvailable => _result.Task.IsCompleted;
 		public bool Result => ResultAvailable && _result.Task.Result;
 
-		public async Task<bool> AwaitResult(bool forceShow = true, long Timeout = 36000000000)
+		public async Task<bool> AwaitResult(bool forceShow = true, long Timeout = TimeSpan.TicksPerHour)
 		{
 			if (!BoundIsShown && forceShow)
 			{

@@ -49,7 +49,7 @@ namespace com.evrivo.lib.modals.GenericModals
 		public delegate Task WorkLoadMethod(CancellationToken cancellationToken);
 		public WorkLoadMethod WorkLoad { get; set; }
 
-		public async Task<bool> AwaitResult(bool forceShow = true, long Timeout = 36000000000)
+		public async Task<bool> AwaitResult(bool forceShow = true, long Timeout = TimeSpan.TicksPerHour)
 		{
 			if (WorkLoad == null)
 				throw new ArgumentNullException(nameof(WorkLoad));
@@ -66,7 +66,7 @@ namespace com.evrivo.lib.modals.GenericModals
 				_resultCancelation.Dispose();
 				_resultCancelation = new CancellationTokenSource();
 			}
-			_resultCancelation.CancelAfter(TimeSpan.FromTicks(Timeout)); // Timeout en ticks (36000000000 = une heure)
+			_resultCancelation.CancelAfter(TimeSpan.FromTicks(Timeout)); // Timeout en ticks
 
 			if (!ResultAvailable)
 			{
