@@ -41,7 +41,7 @@ namespace com.evrivo.lib.modals.GenericModals
 		#region IResult
 		public bool ResultAvailable { get; internal set; }
 		/// <summary>
-		/// Retourne si la tache git été effectuée dans completement
+		/// Retourne si la tache a été effectuée complètement
 		/// </summary>
 		public bool Result { get; internal set; }
 
